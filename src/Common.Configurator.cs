@@ -1,0 +1,6 @@
+namespace Common.Configurator
+{
+    public interface IConfiguratorManager
+    {
+    }
+}

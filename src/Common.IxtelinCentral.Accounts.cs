@@ -1,0 +1,7 @@
+namespace Common.IxtelinCentral.Accounts
+{
+    public interface IAccounts
+    {
+        bool IsLoggedInUser();
+    }
+}
