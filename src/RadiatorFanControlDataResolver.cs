@@ -80,12 +80,10 @@ namespace Resolver.Storage.Accesory.FanControlLib
 
                     // A missing or empty profile id is resolved first so the write below goes
                     // under a real profile folder.
-                    if (cp == null || cp.ProfileId.Equals(Guid.Empty))
+                    if ((cp == null || cp.ProfileId.Equals(Guid.Empty)) && !GetProfileId(ref cp))
                     {
-                        GetProfileId(ref cp);
+                        return false;
                     }
-                    // cp can still be null here if item.Profile was null, which throws and returns
-                    // false through the catch.
                     retVal = _writer.Write(_util.GetFeatureStoragePath(item, cp.ProfileId.ToString()), item.Feature.Id.ToString(), item);
                     if (retVal)
                     {
@@ -218,9 +216,9 @@ namespace Resolver.Storage.Accesory.FanControlLib
                 {
                     var profile = item.Profile;
                     profile.Device = item.Device;
-                    if (item.Profile.ProfileId == Guid.Empty)
+                    if (item.Profile.ProfileId == Guid.Empty && !GetProfileId(ref profile))
                     {
-                        GetProfileId(ref profile);
+                        return false;
                     }
                     // Storage is written first; on failure the cache and notification are skipped
                     // so they only reflect saved state.
