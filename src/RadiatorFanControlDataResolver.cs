@@ -7,7 +7,6 @@ namespace Resolver.Storage.Accesory.FanControlLib
     using Common.Storage;
     using Common.Storage.Basic;
     using Contract.Accessory.RadiatorFanControlLib;
-    using Contract.Common;
     using Resolver.Storage.CacheLib;
     using System;
     using System.Collections.Generic;
@@ -45,7 +44,7 @@ namespace Resolver.Storage.Accesory.FanControlLib
             _util = util;
             // Only the profile resolver whose Id is 0 is used; if none is registered this stays
             // null, Set always fails and profile ids cannot be looked up.
-            _profile = profiles.FirstOrDefault(resolver => resolver.Id == (0));
+            _profile = profiles.FirstOrDefault(resolver => resolver.Id == 0);
             _manager = manager;
             _notification = notification;
             Id = 0;
