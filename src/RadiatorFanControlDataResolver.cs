@@ -62,7 +62,7 @@ namespace Resolver.Storage.Accesory.FanControlLib
                 if (item != null && !string.IsNullOrEmpty(item.Device.Product_ID.ToString()))
                 {
                     var temp = item;
-                    var cp = item.Profile;
+                    var profile = item.Profile;
                     // Shipped defaults are read into temp; item keeps its own values unless the
                     // read succeeds with a non-null result.
                     retVal = _reader.Read(_util.GetDefaultFilePath(item), ref temp);
@@ -79,16 +79,16 @@ namespace Resolver.Storage.Accesory.FanControlLib
 
                     // A missing or empty profile id is resolved first so the write below goes
                     // under a real profile folder.
-                    if ((cp == null || cp.ProfileId.Equals(Guid.Empty)) && !GetProfileId(ref cp))
+                    if ((profile == null || profile.ProfileId.Equals(Guid.Empty)) && !GetProfileId(ref profile))
                     {
                         return false;
                     }
-                    retVal = _writer.Write(_util.GetFeatureStoragePath(item, cp.ProfileId.ToString()), item.Feature.Id.ToString(), item);
+                    retVal = _writer.Write(_util.GetFeatureStoragePath(item, profile.ProfileId.ToString()), item.Feature.Id.ToString(), item);
                     if (retVal)
                     {
                         // The cache entry is added only after the write succeeds, so cache and
                         // storage never disagree on a failed add.
-                        base.Add(cp.ProfileId, item);
+                        base.Add(profile.ProfileId, item);
                     }
                 }
             }
